@@ -23,6 +23,7 @@ public static class Scenes
 		Engine.scenes = new[] { "MainMenu", "Madlevel", "Level" };
 		Engine.build = scene =>
 		{
+			placed = 0;
 			if (scene == "MainMenu") Fill(Add<mainmenu>("mainmenu")).gameObject.AddComponent<AudioSource>();
 			if (scene == "Level") Level();
 		};
@@ -86,7 +87,7 @@ public static class Scenes
 	{
 		placed++;
 		var o = new GameObject(name);
-		o.transform.position = new Vector3(placed, 0, 2 * placed);
+		o.transform.position = new Vector3(placed * 37 % 101, 0, placed * 59 % 103);
 		return o;
 	}
 
