@@ -31,6 +31,10 @@ public static class Scenes
 	}
 
 	public static GameManager GM => UnityEngine.Object.FindObjectOfType(typeof(GameManager)) as GameManager;
+	public static mainmenu Menu => UnityEngine.Object.FindObjectOfType(typeof(mainmenu)) as mainmenu;
+
+	/// <summary>The level's GameObject held in that GameManager field.</summary>
+	static GameObject Field(string name) => (GameObject)typeof(GameManager).GetField(name).GetValue(GM);
 
 	/// <summary>One step: a level picked, a scene loaded, seconds of frames, the back key, a physics message or a tap.</summary>
 	public static void Step(string step)
@@ -52,14 +56,14 @@ public static class Scenes
 		}
 		else if (part.Length == 3)
 		{
-			var self = (GameObject)typeof(GameManager).GetField(part[0]).GetValue(GM);
+			var self = Field(part[0]);
 			var other = GameObject.FindWithTag(part[2]) ?? new GameObject(part[2]) { tag = part[2] };
 			self.SendMessage(part[1], part[1].StartsWith("OnCollision") ? new Collision { gameObject = other }
 				: other.GetComponent<Collider>() ?? other.AddComponent<Collider>());
 		}
 		else
 		{
-			object screen = UnityEngine.Object.FindObjectOfType(typeof(mainmenu)) ?? GM;
+			object screen = (object)Menu ?? GM;
 			screen.GetType().GetMethod(step).Invoke(screen, null);
 		}
 	}
@@ -67,14 +71,14 @@ public static class Scenes
 	public static string State()
 	{
 		var s = $"{Engine.scenes[Application.loadedLevel]}: timeScale {Time.timeScale}";
-		if (UnityEngine.Object.FindObjectOfType(typeof(mainmenu)) is mainmenu menu)
+		if (Menu is mainmenu menu)
 			s += ", exit dialog " + (menu.exitscreen.enabled ? "shown" : "hidden");
 		if (GM is GameManager gm)
 		{
 			s += $", time {gm.time_text.text}, score {gm.ScoreText.text}, shown:";
 			foreach (var name in shown)
 			{
-				var o = (GameObject)typeof(GameManager).GetField(name).GetValue(gm);
+				var o = Field(name);
 				if (o.activeSelf) s += " " + name + (name is "player" or "boat" or "truck" ? o.transform.position.ToString() : "");
 			}
 		}

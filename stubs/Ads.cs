@@ -1,6 +1,8 @@
 // Stand-in for the five ad networks' plug-ins (Unity Ads, AdMob, Heyzap, AppLovin, Chartboost), which cannot be
 // had here: the members the game calls. They set up and are asked, and never have an ad: every "is it ready"
 // answers false. Each call prints one line, so a run shows which networks a screen asks.
+using AdNetworks;
+
 namespace AdNetworks
 {
 	static class Log
@@ -12,8 +14,6 @@ namespace AdNetworks
 
 namespace UnityEngine.Advertisements
 {
-	using AdNetworks;
-
 	public static class Advertisement
 	{
 		public static void Initialize(string gameId) => Log.Say("Advertisement.Initialize");
@@ -24,8 +24,6 @@ namespace UnityEngine.Advertisements
 
 namespace admob
 {
-	using AdNetworks;
-
 	public enum AdSize { SmartBanner }
 	public enum AdPosition { TOP_CENTER }
 
@@ -44,8 +42,6 @@ namespace admob
 
 namespace Heyzap
 {
-	using AdNetworks;
-
 	public static class HeyzapAds
 	{
 		public const int FLAG_NO_OPTIONS = 0;
@@ -62,8 +58,6 @@ namespace Heyzap
 
 namespace ChartboostSDK
 {
-	using AdNetworks;
-
 	public enum CBLocation { HomeScreen }
 
 	public static class Chartboost
@@ -74,10 +68,10 @@ namespace ChartboostSDK
 
 public static class AppLovin
 {
-	public static void SetSdkKey(string key) => AdNetworks.Log.Say("AppLovin.SetSdkKey");
-	public static void InitializeSdk() => AdNetworks.Log.Say("AppLovin.InitializeSdk");
-	public static void SetUnityAdListener(string gameObjectName) => AdNetworks.Log.Say("AppLovin.SetUnityAdListener");
-	public static void PreloadInterstitial() => AdNetworks.Log.Say("AppLovin.PreloadInterstitial");
-	public static bool HasPreloadedInterstitial() => AdNetworks.Log.No("AppLovin.HasPreloadedInterstitial");
-	public static void ShowInterstitial() => AdNetworks.Log.Say("AppLovin.ShowInterstitial");
+	public static void SetSdkKey(string key) => Log.Say("AppLovin.SetSdkKey");
+	public static void InitializeSdk() => Log.Say("AppLovin.InitializeSdk");
+	public static void SetUnityAdListener(string gameObjectName) => Log.Say("AppLovin.SetUnityAdListener");
+	public static void PreloadInterstitial() => Log.Say("AppLovin.PreloadInterstitial");
+	public static bool HasPreloadedInterstitial() => Log.No("AppLovin.HasPreloadedInterstitial");
+	public static void ShowInterstitial() => Log.Say("AppLovin.ShowInterstitial");
 }

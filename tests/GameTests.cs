@@ -21,7 +21,6 @@ public class GameTests
 	}
 
 	string Out => output.ToString();
-	static mainmenu Menu => (mainmenu)UnityEngine.Object.FindObjectOfType(typeof(mainmenu));
 
 	static void Play(params string[] steps)
 	{
@@ -68,7 +67,7 @@ public class GameTests
 		Play("wait:0.02");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
-		Assert.False(Menu.exitscreen.enabled);
+		Assert.False(Scenes.Menu.exitscreen.enabled);
 		InOrder("Advertisement.Initialize", "Admob.initAdmob", "Admob.loadInterstitial", "HeyzapAds.Start", "AppLovin.InitializeSdk", "AppLovin.PreloadInterstitial");
 	}
 
@@ -85,9 +84,9 @@ public class GameTests
 	{
 		Play("wait:0.02", "Escape");
 		InOrder("AppLovin.HasPreloadedInterstitial", "Advertisement.IsReady");
-		Assert.True(Menu.exitscreen.enabled);
+		Assert.True(Scenes.Menu.exitscreen.enabled);
 		Play("noexit");
-		Assert.False(Menu.exitscreen.enabled);
+		Assert.False(Scenes.Menu.exitscreen.enabled);
 		Play("Escape", "Exit");
 		Assert.Contains("Application.Quit", Out);
 	}
@@ -297,7 +296,7 @@ public class GameTests
 		Assert.NotSame(first, Scenes.GM);
 		Assert.Equal(2, Application.loadedLevel);
 		Play("MainMenu");
-		Assert.NotNull(Menu);
+		Assert.NotNull(Scenes.Menu);
 		Play("L1", "Next", "L1", "Exit");
 		InOrder("Application.LoadLevel Level", "Application.LoadLevel MainMenu", "Application.LoadLevel Madlevel", "Application.LoadLevel Madlevel");
 	}
