@@ -32,6 +32,7 @@ public class GameManager : MonoBehaviour {
 	public AudioClip click,Successound,Failsouind;
 	public int s;
 	public bool levelfail,levelup;
+	bool levelcompleted;
 	
 
 
@@ -283,8 +284,8 @@ public class GameManager : MonoBehaviour {
 	void Update () {
 		ShowScore ();
 		// The timer only counts down while the game runs, since Time.deltaTime is 0 at timeScale
-		// 0.
-		if (time > 0) {
+		// 0, and stops once the level is completed, so that it cannot fail during the success delay.
+		if (time > 0 && !levelcompleted) {
 			time -= Time.deltaTime;
 			time_text.text = ((int)time).ToString ();
 		}
@@ -359,6 +360,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public IEnumerator LevelCompleted ()
 	{	
+		levelcompleted = true;
 		GetComponent<AudioSource>().PlayOneShot(Successound,1.0f);
 		yield return new WaitForSeconds (4f);
 		success.SetActive (true);

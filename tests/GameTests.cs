@@ -260,6 +260,13 @@ public class GameTests
 		Assert.Equal("2000", gm.ScoreText.text);
 		Assert.Equal(2000, PlayerPrefs.GetInt("TotalScore"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Level 1_completed"));
+
+		// Delivered with under 4 s left: the timer stops, so the level still completes.
+		gm = Reach("L1", "wait:0.04");
+		Play("wait:187", "truck:OnTriggerEnter:Destination", "wait:5");
+		Shown(true, gm.success);
+		Shown(false, gm.fail);
+		Assert.Equal(2500, PlayerPrefs.GetInt("TotalScore"));
 	}
 
 	[Fact]
