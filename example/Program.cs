@@ -50,9 +50,9 @@ public static class Scenes
 		else if (part[0] == "wait") Engine.Run(float.Parse(part[1], CultureInfo.InvariantCulture));
 		else if (step == "Escape")
 		{
-			Input.held.Add(KeyCode.Escape);
+			Input.down.Add(KeyCode.Escape);
 			Engine.Run(Engine.frame);
-			Input.held.Clear();
+			Input.down.Clear();
 		}
 		else if (part.Length == 3)
 		{

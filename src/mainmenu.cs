@@ -57,7 +57,7 @@ public class mainmenu : MonoBehaviour
 	void Update () 
 	{
 		// On Android the back button arrives as Escape.
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			Exiitscreen();
 		}

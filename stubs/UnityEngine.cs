@@ -203,9 +203,9 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		/// <summary>The keys held down this frame.</summary>
-		public static readonly HashSet<KeyCode> held = new();
-		public static bool GetKey(KeyCode key) => held.Contains(key);
+		/// <summary>The keys pressed down this frame.</summary>
+		public static readonly HashSet<KeyCode> down = new();
+		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 	}
 
 	public enum KeyCode { Escape = 27 }
