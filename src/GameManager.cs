@@ -199,10 +199,10 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Add1..Add5 each try one ad network and fall back to a second. The 1.5 s scaled delay must
+	/// Ad1..Ad5 each try one ad network and fall back to a second. The 1.5 s scaled delay must
 	/// stay below LevelCompleted's 4 s, because once timeScale is 0 the wait never completes.
 	/// </summary>
-	IEnumerator Add1(){
+	IEnumerator Ad1(){
 		
 		yield return new WaitForSeconds(1.5f);
 		if (Application.platform == RuntimePlatform.Android && !Application.isEditor) {
@@ -217,7 +217,7 @@ public class GameManager : MonoBehaviour {
 			
 	}
 
-	IEnumerator Add3(){
+	IEnumerator Ad3(){
 		
 		yield return new WaitForSeconds(1.5f);
 		if (Application.platform == RuntimePlatform.Android && !Application.isEditor) {
@@ -230,7 +230,7 @@ public class GameManager : MonoBehaviour {
 	}
 		
 }
-	IEnumerator Add2(){
+	IEnumerator Ad2(){
 		
 		yield return new WaitForSeconds(1.5f);
 		if (Application.platform == RuntimePlatform.Android && !Application.isEditor) {
@@ -245,7 +245,7 @@ public class GameManager : MonoBehaviour {
 			
 		
 	}
-	IEnumerator Add4(){
+	IEnumerator Ad4(){
 		
 		yield return new WaitForSeconds(1.5f);
 		if (Application.platform == RuntimePlatform.Android && !Application.isEditor) {
@@ -261,7 +261,7 @@ public class GameManager : MonoBehaviour {
 				
 	}
 
-	IEnumerator Add5(){
+	IEnumerator Ad5(){
 		
 		yield return new WaitForSeconds(1.5f);
 		if (Application.platform == RuntimePlatform.Android && !Application.isEditor) {
@@ -300,56 +300,56 @@ public class GameManager : MonoBehaviour {
 			levelfail = false;	
 		}
 		// levelup is raised by TruckController at the destination. Each branch clears it so the ad
-		// and completion coroutines start once. The ads rotate by level: L1/L6 Add1, L2/L7 Add2,
+		// and completion coroutines start once. The ads rotate by level: L1/L6 Ad1, L2/L7 Ad2,
 		// and so on.
 		if (MadLevelManager.MadLevel.arguments == "L1"&&levelup)  {
-			StartCoroutine(Add1());
+			StartCoroutine(Ad1());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L2"&&levelup) {
-			StartCoroutine(Add2());
+			StartCoroutine(Ad2());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L3"&&levelup) {
-			StartCoroutine(Add3());
+			StartCoroutine(Ad3());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L4"&&levelup) {
-			StartCoroutine(Add4());
+			StartCoroutine(Ad4());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 
 		if (MadLevelManager.MadLevel.arguments == "L5"&&levelup) {
-			StartCoroutine(Add5());
+			StartCoroutine(Ad5());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L6"&&levelup) {
-			StartCoroutine(Add1());
+			StartCoroutine(Ad1());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L7"&&levelup) {
-			StartCoroutine(Add2());
+			StartCoroutine(Ad2());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L8"&&levelup) {
-			StartCoroutine(Add3());
+			StartCoroutine(Ad3());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L9"&&levelup) {
-			StartCoroutine(Add4());
+			StartCoroutine(Ad4());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L10"&&levelup) {
-			StartCoroutine(Add5());
+			StartCoroutine(Ad5());
 			StartCoroutine(LevelCompleted());
 			levelup = false;
 		}
@@ -413,7 +413,7 @@ public class GameManager : MonoBehaviour {
 	/// <summary>
 	/// Shows the start panel 0.5 s after control is handed over and pauses until startok.
 	/// </summary>
-	IEnumerator strtr(){
+	IEnumerator ShowStartPanel(){
 		yield return new WaitForSeconds(0.5f);
 		start.SetActive (true);
 		Time.timeScale = 0;
@@ -451,7 +451,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator Controls(){
 		yield return new WaitForSeconds (8.01f);
-		StartCoroutine (strtr ());
+		StartCoroutine (ShowStartPanel ());
 		PlayerOn ();
 
 	}
@@ -603,7 +603,7 @@ public class GameManager : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Closes the start panel shown by strtr and restores normal time.
+	/// Closes the start panel shown by ShowStartPanel and restores normal time.
 	/// </summary>
 	public void startok()
 	{
