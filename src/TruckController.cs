@@ -23,7 +23,7 @@ public class TruckController : MonoBehaviour {
 			GM.TruckCam.SetActive(false);
 			Cam.SetActive (true);
 			Cam.transform.LookAt(GM.truck.transform.position); 
-			Cam.transform.RotateAround (GM.truck.transform.position, new Vector3 (0, 1, 0), Time.deltaTime * 25);
+			Cam.transform.RotateAround (GM.truck.transform.position, Vector3.up, Time.deltaTime * 25);
 			StartCoroutine(wait());
 		}
 	

@@ -37,7 +37,7 @@ public class mainmenu : MonoBehaviour
 			
 			
 			//Heyzap
-			Heyzap.HeyzapAds.Start("HEYZAP_PUBLISHER_ID", 0);
+			Heyzap.HeyzapAds.Start("HEYZAP_PUBLISHER_ID", Heyzap.HeyzapAds.FLAG_NO_OPTIONS);
 			Heyzap.HZInterstitialAd.fetch("default");
 				
 			//AppLovin
