@@ -8,9 +8,6 @@ using System.Collections;
 public class Boat : MonoBehaviour {
 	public GameManager GM;
 
-	public Boat()
-	{
-	}
 	void Start () {
 		GM = FindObjectOfType(typeof(GameManager)) as GameManager;
 		// Both the dummy and the drivable boat get the same turn, so the boat matches the dummy's
