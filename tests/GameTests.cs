@@ -60,7 +60,7 @@ public class GameTests
 	static float Yaw(GameObject o) => Degrees(o.transform.forward.x, o.transform.forward.z);
 
 	[Fact]
-	public void M1_the_menu_opens_at_normal_speed_in_landscape_with_the_exit_dialog_hidden_and_the_ads_set_up()
+	public void The_menu_opens_at_normal_speed_in_landscape_with_the_exit_dialog_hidden_and_the_ads_set_up()
 	{
 		Time.timeScale = 0;
 		Screen.orientation = ScreenOrientation.Portrait;
@@ -72,7 +72,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void M2_play_clicks_asks_unity_ads_then_heyzap_and_loads_the_level_select()
+	public void Play_clicks_asks_unity_ads_then_heyzap_and_loads_the_level_select()
 	{
 		Play("wait:0.02", "PlayLevel");
 		InOrder("sound: Click", "Advertisement.IsReady", "HZInterstitialAd.IsAvailable", "Application.LoadLevel Madlevel");
@@ -80,7 +80,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void M3_the_back_key_asks_applovin_then_unity_ads_and_opens_the_exit_dialog_which_closes_or_quits()
+	public void The_back_key_asks_applovin_then_unity_ads_and_opens_the_exit_dialog_which_closes_or_quits()
 	{
 		Play("wait:0.02", "Escape");
 		InOrder("AppLovin.HasPreloadedInterstitial", "Advertisement.IsReady");
@@ -92,7 +92,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void M4_the_links_open_their_urls()
+	public void The_links_open_their_urls()
 	{
 		Play("wait:0.02", "Rateus", "more", "fb", "twitter", "yt");
 		InOrder("OpenURL market://details?id=" + Adpack.PACKAGE_NAME, "OpenURL " + Adpack.MORE_APPS_URL,
@@ -100,7 +100,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G1_a_level_starts_with_its_count_the_full_time_its_objects_hidden_its_cutscene_and_the_saved_score()
+	public void A_level_starts_with_its_count_the_full_time_its_objects_hidden_its_cutscene_and_the_saved_score()
 	{
 		PlayerPrefs.SetInt("TotalScore", 700);
 		Play("L2", "wait:0.02");
@@ -114,7 +114,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G2_the_cutscene_types_its_text_circles_the_levels_actor_and_switches_off_after_8_seconds()
+	public void The_cutscene_types_its_text_circles_the_levels_actor_and_switches_off_after_8_seconds()
 	{
 		const string text = "Catch The Fishes In The Fish Net ,Transfer In Water Tank & Transport To Fish Farm.";
 		Play("L3", "wait:0.5");
@@ -137,7 +137,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G3_after_the_cutscene_the_player_and_boat_stand_at_the_level_start_then_the_start_panel_pauses()
+	public void After_the_cutscene_the_player_and_boat_stand_at_the_level_start_then_the_start_panel_pauses()
 	{
 		Play("L1", "wait:8.3");
 		var gm = Scenes.GM;
@@ -155,7 +155,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G4_the_timer_counts_down_holds_while_paused_and_at_zero_fails_the_level_once()
+	public void The_timer_counts_down_holds_while_paused_and_at_zero_fails_the_level_once()
 	{
 		var gm = Reach("L1", "startok");
 		Play("wait:100");
@@ -171,7 +171,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_zones_show_their_button_leaving_any_zone_hides_both_and_water_fails()
+	public void Zones_show_their_button_leaving_any_zone_hides_both_and_water_fails()
 	{
 		var gm = Reach("L1", "startok");
 		Play("player:OnTriggerStay:Stay", "player:OnTriggerStay:TruckPosition");
@@ -192,7 +192,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G6_boat_on_puts_the_boat_at_the_dummy_with_its_camera_and_the_catch_shown()
+	public void Boat_on_puts_the_boat_at_the_dummy_with_its_camera_and_the_catch_shown()
 	{
 		var gm = Reach("L1", "BoatOn");
 		Near(gm.boat, gm.BoatPositions[0]);
@@ -201,7 +201,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G7_the_net_zone_shows_the_net_then_the_load_panel_pauses_and_load_ok_puts_the_fish_in_the_boat()
+	public void The_net_zone_shows_the_net_then_the_load_panel_pauses_and_load_ok_puts_the_fish_in_the_boat()
 	{
 		var gm = Reach("L1", "boat:OnTriggerEnter:stop");
 		Shown(false, gm.Fish_Catch_Positions[0], gm.boatCam, gm.boat_joystick);
@@ -220,7 +220,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G8_G9_at_the_shore_the_player_and_truck_dummy_wait_and_truck_on_drives_to_the_destination()
+	public void At_the_shore_the_player_and_truck_dummy_wait_and_truck_on_drives_to_the_destination()
 	{
 		var gm = Reach("L1", "boat:OnTriggerEnter:End");
 		Shown(false, gm.boat, gm.EndPositions[0]);
@@ -235,7 +235,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G10_delivery_freezes_the_truck_circles_it_then_adds_500_to_the_saved_score_and_marks_the_level()
+	public void Delivery_freezes_the_truck_circles_it_then_adds_500_to_the_saved_score_and_marks_the_level()
 	{
 		PlayerPrefs.SetInt("TotalScore", 1500);
 		PlayerPrefs.SetInt("Level 1_completed", 0);
@@ -270,7 +270,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G11_the_truck_in_water_freezes_and_fails_at_once()
+	public void The_truck_in_water_freezes_and_fails_at_once()
 	{
 		var gm = Reach("L1", "wait:0.04");
 		Play("truck:OnCollisionEnter:Water");
@@ -281,7 +281,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G12_pause_asks_heyzap_then_admob_and_resume_goes_on()
+	public void Pause_asks_heyzap_then_admob_and_resume_goes_on()
 	{
 		var gm = Reach("L1", "startok");
 		output.GetStringBuilder().Clear();
@@ -295,7 +295,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G13_restart_reloads_the_level_main_menu_loads_the_menu_next_and_exit_the_level_select()
+	public void Restart_reloads_the_level_main_menu_loads_the_menu_next_and_exit_the_level_select()
 	{
 		Play("L1", "wait:0.02");
 		var first = Scenes.GM;
@@ -309,7 +309,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G14_only_L3_prompts_for_a_rating_after_12_seconds_of_play()
+	public void Only_L3_prompts_for_a_rating_after_12_seconds_of_play()
 	{
 		for (int n = 1; n <= 10; n++)
 		{
@@ -332,7 +332,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G15_the_arrows_face_the_enemy_then_the_target_once_the_fish_are_in()
+	public void The_arrows_face_the_enemy_then_the_target_once_the_fish_are_in()
 	{
 		Play("L2", "wait:0.04");
 		var player = Scenes.GM.player_arrow.GetComponent<lookAt>();
@@ -348,7 +348,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G16_the_fish_swims_along_its_forward_at_its_speed()
+	public void The_fish_swims_along_its_forward_at_its_speed()
 	{
 		Play("L1");
 		var fish = (Translateee)UnityEngine.Object.FindObjectOfType(typeof(Translateee));
